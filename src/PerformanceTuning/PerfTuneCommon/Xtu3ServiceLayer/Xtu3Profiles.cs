@@ -45,7 +45,7 @@ namespace Xtu3ServiceLayer
         {
             currentTuningControls = PerfTuneCommon.IoC.Resolve<IPerfTuneModel>().GetAllControls();        
 
-            Log.LogInformation("Initializing Profiles Model.");
+            Logging.LogInformation("Initializing Profiles Model.");
 
             List<XtuTuningProfile> allProfiles = profileLib.GetProfiles();
 
@@ -59,7 +59,7 @@ namespace Xtu3ServiceLayer
                 }
             }
 
-            Log.LogInformation("Finished initializing Profiles Model");
+            Logging.LogInformation("Finished initializing Profiles Model");
             return true;
         }
 
