@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 
 using IronCity.Core.Client;
@@ -64,8 +65,39 @@ namespace PerfTuneCommon.Tests
             monitoring.Stop();
             Assert.True(dataChanged);
 
+            Service.SetReading(uint.Parse(serviceMonitors[0].Id), 70);
+            monitoring.Start();
+            Assert.True(Services.WaitUntil(() => serviceMonitors[0].Value == 70));
+
             monitoring.StopMonitorPolling();
             Assert.False(monitoring.IsRunning());
+        }
+
+        [Fact]
+        public void MonitorLogging_GoesOnPollingWhenTheLogFileCannotBeMade()
+        {
+            BasicMonitor package = monitoring.GetAvailableMonitors()[2];
+            string[] logsBefore = Directory.GetFiles(FileSystemCommon.XtuMonitorLogsDirectory);
+            monitoring.UpdateMonitorPollingPeriod(100);
+            monitoring.SetActiveMonitorControlIds(new List<string> { package.Id });
+            monitoring.SetMonitorLoggingStatus(true);
+            Service.SetReading(uint.Parse(package.Id), 45);
+
+            try
+            {
+                monitoring.Start();
+                Assert.True(Services.WaitUntil(() => package.Value == 45));
+                Service.SetReading(uint.Parse(package.Id), 50);
+                Assert.True(Services.WaitUntil(() => package.Value == 50));
+                monitoring.Stop();
+            }
+            finally
+            {
+                foreach (string log in Directory.GetFiles(FileSystemCommon.XtuMonitorLogsDirectory).Except(logsBefore))
+                {
+                    File.Delete(log);
+                }
+            }
         }
 
         [Fact]
@@ -95,6 +127,12 @@ namespace PerfTuneCommon.Tests
             monitoring.OnMonitorDataChanged += (sender, e) => dataChanged = true;
             monitoring.Stop();
             Assert.False(dataChanged);
+
+            Service.Connected = true;
+            BasicMonitor package = monitoring.GetAvailableMonitors()[2];
+            Service.SetReading(uint.Parse(package.Id), 60);
+            monitoring.Start();
+            Assert.True(Services.WaitUntil(() => package.Value == 60));
         }
 
         [Fact]

@@ -175,7 +175,7 @@ namespace Xtu3ServiceLayer
 
             lock (this)
             {
-                if (pollingThread != null)
+                if (pollingThread != null && pollingThread.IsAlive)
                 {
                     return;
                 }
@@ -429,6 +429,7 @@ namespace Xtu3ServiceLayer
                 if (fileWriter != null)
                 {
                     fileWriter.Dispose();
+                    fileWriter = null;
                 }
                 Logging.LogError("Failed to Create Monitor Log File");
             }
