@@ -65,7 +65,7 @@ namespace PerfTuneCommon.Tests
         }
 
         [Fact]
-        public void RenameProfile_StoresItUnderTheNewName_ReplacingAnotherProfileOfThatName()
+        public void RenameProfile_StoresItUnderTheNewName_ReplacingAnotherProfileOfThatName_ButNotItself()
         {
             profiles.CreateProfile(new XtuTuningProfile { ProfileName = "Fast" }, out string id);
             profiles.CreateProfile(new XtuTuningProfile { ProfileName = "Taken" }, out string _);
@@ -76,6 +76,9 @@ namespace PerfTuneCommon.Tests
             profiles.RenameProfile(id, "Taken");
             Assert.Equal(id, Library.GetProfile("Taken").ProfileId);
             Assert.Equal(new[] { "Default", "Taken" }, profiles.GetProfiles().Select(p => p.ProfileName));
+
+            profiles.RenameProfile(id, "Taken");
+            Assert.Equal(id, Library.GetProfile("Taken").ProfileId);
         }
 
         [Fact]

@@ -187,7 +187,8 @@ namespace Xtu3ServiceLayer
                 {
                     // There is a bug where the delete does not clean up all of it's book keeping
                     // resulting in the inability to rename a profile back to an existing name.
-                    profileLib.RemoveProfile(newName);
+                    if (profile.ProfileName != newName)
+                        profileLib.RemoveProfile(newName);
                     profile.ProfileName = newName;
 
                     profileLib.UpdateProfile(profile, GenerateHashCode(), true);
