@@ -291,12 +291,12 @@ namespace Xtu3ServiceLayer
             cpuMonitor.Id = CPUPerfmonMonitorId.ToString();
             cpuMonitor.LowDangerThreshold = decimal.Zero;
             cpuMonitor.LowWarningThreshold = decimal.Zero;
-            cpuMonitor.HighDangerThreshold = minimumPollingPeriod;
-            cpuMonitor.HighWarningThreshold = minimumPollingPeriod;
+            cpuMonitor.HighDangerThreshold = 100;
+            cpuMonitor.HighWarningThreshold = 100;
             cpuMonitor.DisplayName = "CPU Utilization";
             cpuMonitor.Units = "%";
             cpuMonitor.Minimum = decimal.Zero;
-            cpuMonitor.Maximum = minimumPollingPeriod;
+            cpuMonitor.Maximum = 100;
             cpuMonitor.FormatString = "0";
 
             return cpuMonitor;
@@ -514,7 +514,7 @@ namespace Xtu3ServiceLayer
 
                 if ((pollingPeriod - currentlyWaited) < minimumPollingPeriod)
                 {
-                    sleepInterval = (int)(pollingPeriod - currentlyWaited);
+                    sleepInterval = pollingPeriod - currentlyWaited;
                 }
 
 
