@@ -89,7 +89,7 @@ namespace Xtu3ServiceLayer
                     progress.ThrottleEvents = runningStatus.ThrottleEvents;
                     break;
                 case StressTestState.Running:
-                    progress.PercentComplete = ((double)(100 * runningStatus.TimeElapsed.TotalSeconds) / 
+                    progress.PercentComplete = ((100 * runningStatus.TimeElapsed.TotalSeconds) / 
                                                 (runningStatus.TimeElapsed.TotalSeconds + runningStatus.TimeRemaining.TotalSeconds));
                     progress.Status = PerfTuneCommon.DataClasses.StressTestStatus.Running;
                     progress.ThrottlingDetected = runningStatus.ThrottlingDetected;
