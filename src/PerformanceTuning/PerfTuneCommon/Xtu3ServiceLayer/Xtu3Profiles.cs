@@ -103,9 +103,7 @@ namespace Xtu3ServiceLayer
         {
             if (defaultProfile == null)
             {
-                var profiles = profileLib.GetDefaultProfile();
-                if (profiles != null)
-                    defaultProfile = profiles;
+                defaultProfile = profileLib.GetDefaultProfile();
             }
 
             return defaultProfile;
@@ -127,11 +125,11 @@ namespace Xtu3ServiceLayer
             try
             {
                 this.profileLib.AddProfile(profile, this.GenerateHashCode(), false, false);
-                XtuTuningProfile profile2 = this.profileLib.GetProfile(profile.ProfileName);
+                XtuTuningProfile createdProfile = this.profileLib.GetProfile(profile.ProfileName);
 
-                if (profile2 != null)
+                if (createdProfile != null)
                 {
-                    profileId = profile2.ProfileId;
+                    profileId = createdProfile.ProfileId;
                     return true;
                 }
 
